@@ -14,7 +14,7 @@ using Xamarin.Essentials;
 
 namespace LogoQuiz3DAndroid
 {
-    [Activity(Label = "3D Logo Quiz", Icon = "@drawable/icon")]
+    [Activity(Label = "3D Logo Quiz", MainLauncher = true, Icon = "@drawable/icon")]
     public class Activity1 : SuperActivity
     {
         private bool _isTablet;

@@ -205,7 +205,7 @@ namespace LogoQuiz3DAndroid
         {
             foreach (var lvl in Levels)
             {
-                Storage.SaveInfo("levelOpen" + lvl.NumLevel, lvl.Open.ToString());
+                Storage.SaveInfo("LevelOpen" + lvl.NumLevel, lvl.Open.ToString());
                 foreach (var logo in lvl.Logos)
                 {
                     var key = "Movie" + lvl.NumLevel + "-" + logo.ID;
@@ -240,7 +240,7 @@ namespace LogoQuiz3DAndroid
         }
 
         /// <summary>
-        /// Clears completion and both hints on every logo, leaves only level 0 open, then writes
+        /// Clears completion and every hint on every logo, leaves only level 0 open, then writes
         /// that state through Save.
         /// </summary>
         public static void ResetStats()
@@ -256,6 +256,7 @@ namespace LogoQuiz3DAndroid
                     logo.Completed = false;
                     logo.Hint1Open = false;
                     logo.Hint2Open = false;
+                    logo.HintResolveOpen = false;
                 }
                 lvl.NumCompleted = 0;
             }

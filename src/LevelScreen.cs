@@ -6,7 +6,9 @@ using Android.Content;
 using Android.Graphics;
 using Android.OS;
 using Android.Views;
+using Android.Util;
 using Android.Widget;
+using ExtensionMethods;
 
 namespace LogoQuiz3DAndroid
 {

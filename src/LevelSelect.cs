@@ -4,6 +4,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
+using ExtensionMethods;
 using Android.Content;
 
 namespace LogoQuiz3DAndroid

@@ -31,6 +31,14 @@ namespace LogoQuiz3DAndroid
         private const string SettingsFile = "INSTALLATION";
         private static string SettingsDir = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 
+        /// <summary>
+        /// The stats service's address: environment variable STATS_SERVER, else the game's own.
+        /// </summary>
+        private static string ServerAddress
+        {
+            get { return Environment.GetEnvironmentVariable("STATS_SERVER") ?? "https://stats.example"; }
+        }
+
         public static HighScoreMinimum[] HighScoreArray { get; private set; }
 
         public static bool HighscoreSubmitted { get; set; }
@@ -92,7 +100,7 @@ namespace LogoQuiz3DAndroid
             var escaped = string.Empty;
             escaped = "Android";
 
-            var uri = "https://stats.example/Register/Submit?isStart=" + isStart + "&gameName=LogoQuiz&OS=" + escaped;
+            var uri = ServerAddress + "/Register/Submit?isStart=" + isStart + "&gameName=LogoQuiz&OS=" + escaped;
             SubmitToWebservice(uri, encryptedXml);
         }
 
@@ -171,7 +179,7 @@ namespace LogoQuiz3DAndroid
             // This goes in the query string, so the Base64 must be URL-encoded by hand.
             var encryptedBase64 = WebUtility.UrlEncode(System.Convert.ToBase64String(encrypted));
 
-            var uri = "https://stats.example/Highscore/SubmitUniqueWithListReturn?data=" + encryptedBase64;
+            var uri = ServerAddress + "/Highscore/SubmitUniqueWithListReturn?data=" + encryptedBase64;
 
 
             // Each header plus a blank line takes two lines in every column. Every entry then adds
@@ -242,7 +250,7 @@ namespace LogoQuiz3DAndroid
             var client = new HttpClient();
 
             // The message is URL-encoded because it travels in the query string.
-            var uri = "https://stats.example/Error/Submit?Message=" + WebUtility.UrlEncode(msg) + "&PartitionKey=LogoQuizAndroid";
+            var uri = ServerAddress + "/Error/Submit?Message=" + WebUtility.UrlEncode(msg) + "&PartitionKey=LogoQuizAndroid";
 
 
             try

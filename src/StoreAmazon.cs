@@ -2,7 +2,7 @@ using Android.App;
 using Android.Views;
 using Android.Widget;
 using com.amazon.device.iap.cpt;
-using LogoQuiz3DAndroid.ExtensionMethods;
+using ExtensionMethods;
 using Microsoft.AppCenter.Analytics;
 using System;
 using System.Collections.Generic;

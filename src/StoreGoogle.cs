@@ -3,7 +3,7 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using LogoQuiz3DAndroid.ExtensionMethods;
+using ExtensionMethods;
 using Microsoft.AppCenter.Analytics;
 using Plugin.InAppBilling;
 using System;

@@ -7,8 +7,8 @@ namespace ExtensionMethods
     static class ActivityExtensions
     {
         /// <summary>
-        /// Always returns false: the metrics are computed but never compared, so every caller takes
-        /// the phone branch.
+        /// True when the screen's diagonal is at least 6.5 inches, so tablets take the tablet
+        /// branch and phones the phone branch.
         /// </summary>
         public static bool IsXLargeScreen(this Activity activity)
         {
@@ -22,6 +22,7 @@ namespace ExtensionMethods
                 var x = dm.WidthPixels / dm.Xdpi;
                 var y = dm.HeightPixels / dm.Ydpi;
                 var diagonalInches = Math.Sqrt(Math.Pow(x, 2) + Math.Pow(y, 2));
+                return diagonalInches >= 6.5;
             }
             catch (Exception)
             {
