@@ -45,6 +45,8 @@ namespace StandIn
             App = app;
             (Width, Height, Dpi) = tablet ? (2560, 1600, 320) : (1080, 1920, 420);
             ui = new Ui(this);
+            // The app's own files folder exists on a device; here it is the personal folder under HOME.
+            Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
         }
 
         public Activity Top => stack.LastOrDefault();
