@@ -27,6 +27,7 @@ namespace LogoQuiz3DAndroid.Tests
             var home = Path.Combine(Path.GetTempPath(), "logoquiz-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(home);
             Environment.SetEnvironmentVariable("HOME", home);
+            AppDomain.CurrentDomain.ProcessExit += (sender, args) => Directory.Delete(home, true);
             Stats = new StatsServer.Server(FreePort());
             Stats.Start();
             Environment.SetEnvironmentVariable("STATS_SERVER", Stats.Address);

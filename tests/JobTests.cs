@@ -427,14 +427,21 @@ namespace LogoQuiz3DAndroid.Tests
             Launch().Dispose();
             var home = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "logoquiz-restart-" + System.Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(home);
-            var first = RunPhoneProgram(home, "tap levelsButton1\ntap levelImage1\ntap logo1\ntext editTextFill " + Title(0, 0) +
-                "\ntap checkButton\ntap buttonOk\ntap logo2\ntap hint1Button\n");
-            Assert.Contains("coinsText TextView \"50\"", first);
-            var second = RunPhoneProgram(home, "tap levelsButton1\ntap levelImage1\ntap logo2\ntap hint1Button\n");
-            Assert.Contains("(1 out of 210)", second.Split('\n').First(l => l.Contains("levelsButton1")));
-            Assert.Contains("coinsText TextView \"45\"", second);
-            Assert.Contains("coinsAvailable TextView \"45\"", second.Substring(second.LastIndexOf("activity: Question")));
-            Assert.Contains("logoCompleted1 ImageView", second);
+            try
+            {
+                var first = RunPhoneProgram(home, "tap levelsButton1\ntap levelImage1\ntap logo1\ntext editTextFill " + Title(0, 0) +
+                    "\ntap checkButton\ntap buttonOk\ntap logo2\ntap hint1Button\n");
+                Assert.Contains("coinsText TextView \"50\"", first);
+                var second = RunPhoneProgram(home, "tap levelsButton1\ntap levelImage1\ntap logo2\ntap hint1Button\n");
+                Assert.Contains("(1 out of 210)", second.Split('\n').First(l => l.Contains("levelsButton1")));
+                Assert.Contains("coinsText TextView \"45\"", second);
+                Assert.Contains("coinsAvailable TextView \"45\"", second.Substring(second.LastIndexOf("activity: Question")));
+                Assert.Contains("logoCompleted1 ImageView", second);
+            }
+            finally
+            {
+                System.IO.Directory.Delete(home, true);
+            }
         }
     }
 }
