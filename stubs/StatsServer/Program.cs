@@ -1,4 +1,4 @@
-// Stand-in for the game's stats service: serves on 127.0.0.1 (port from the first argument, default 5080) until Ctrl+C or end of standard input.
+// Stand-in for the game's stats service: serves on 127.0.0.1 (port from the first argument, default 5080) until Ctrl+C or kill.
 using System;
 using System.Threading;
 
@@ -7,5 +7,4 @@ server.Start();
 Console.WriteLine("StatsServer on " + server.Address);
 var stop = new ManualResetEventSlim();
 Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
-new Thread(() => { while (Console.ReadLine() != null) { } stop.Set(); }) { IsBackground = true }.Start();
 stop.Wait();
