@@ -18,8 +18,8 @@ namespace LogoQuiz3DAndroid
             SetContentView(Resource.Layout.helpPhone);
 
             var helpImage = FindViewById<ImageView>(Resource.Id.helpImage);
-            // The value 150 is assigned to the Alpha property.
-            helpImage.Alpha = 150;
+            // Alpha runs from 0 to 1, so 150 of 255 leaves the image partly transparent.
+            helpImage.Alpha = 150 / 255f;
         }
     }
 }

@@ -240,14 +240,14 @@ namespace LogoQuiz3DAndroid
         }
 
         /// <summary>
-        /// Clears completion and every hint on every logo, leaves only level 0 open, then writes
-        /// that state through Save.
+        /// Clears completion and every hint on every logo, leaves only the first level of each
+        /// package (0 and 6) open, as on a first run, then writes that state through Save.
         /// </summary>
         public static void ResetStats()
         {
             foreach (var lvl in Levels)
             {
-                if (lvl.NumLevel == 0)
+                if (lvl.NumLevel == 0 || lvl.NumLevel == 6)
                     lvl.Open = true;
                 else
                     lvl.Open = false;

@@ -14,7 +14,8 @@ namespace LogoQuiz3DAndroid
     {
         /// <summary>
         /// Static so the nested listener classes, which hold no reference to the activity, can
-        /// reach the pager and tabs; they point at the most recently created activity's views.
+        /// reach the pager and tabs; they point at the most recently created activity's views
+        /// until that activity is destroyed.
         /// </summary>
         private static HorizontalPager _mPager;
         private static RadioGroup _mRadioGroup;
@@ -122,6 +123,20 @@ namespace LogoQuiz3DAndroid
                 int targetLevel = i + LevelHandler.SelectedPackage * 6;
                 SetLevelText(targetLevel, LevelHandler.Levels[targetLevel], levelTexts[i], levelImages[i]);
             }
+        }
+
+        /// <summary>
+        /// Releases the static views so they don't keep this destroyed activity alive; a newer
+        /// LevelSelect that already holds them keeps its own.
+        /// </summary>
+        protected override void OnDestroy()
+        {
+            if (_mPager == FindViewById(Resource.Id.horizontal_pager))
+            {
+                _mPager = null;
+                _mRadioGroup = null;
+            }
+            base.OnDestroy();
         }
 
 	    /// <summary>

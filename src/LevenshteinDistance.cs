@@ -62,9 +62,6 @@ internal class LevenshteinDistance
         var targetReadIndex = 0;
         var currentBitsIndex = -1;
 
-        // When source is empty and target is not, the inner loop never runs, mininum stays
-        // int.MaxValue and the result is int.MaxValue unless threshold is int.MaxValue; two empty
-        // strings give 0.
         for (var targetColumnIndex = 1; targetColumnIndex <= rightColumnHeight; targetColumnIndex++)
         {
             // rotate the column bits
@@ -73,8 +70,9 @@ internal class LevenshteinDistance
             rightColumnBits = currentColumnBits;
             currentColumnBits = swapBits;
 
-            // the maximum value in the current column is minimally the column index
-            var mininum = int.MaxValue;
+            // the column's minimum starts at its 0th position, the column index, so an empty source
+            // still gives the target length as the distance
+            var mininum = targetColumnIndex;
 
             // initialize the 0th position in the currentColumnBits
             currentColumnBits[0] = targetColumnIndex;

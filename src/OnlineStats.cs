@@ -18,8 +18,8 @@ using Uri = Android.Net.Uri;
 namespace LogoQuiz3DAndroid
 {
     /// <summary>
-    /// Sends usage, high-score and error reports to the stats service. Every network failure is
-    /// swallowed, so callers never learn whether a send succeeded.
+    /// Sends usage, high-score and error reports to the stats service. Network failures of usage
+    /// and error reports are swallowed; a failed high-score submit is passed on to its caller.
     /// </summary>
     public class OnlineStats
     {
@@ -110,7 +110,7 @@ namespace LogoQuiz3DAndroid
         /// <param name="uri"></param>
         private static async void SubmitToWebservice(string uri, string data)
         {
-            var client = new HttpClient();
+            using var client = new HttpClient();
 
             try
             {
@@ -120,7 +120,7 @@ namespace LogoQuiz3DAndroid
       
             });
 
-               var response = await client.PostAsync(uri, content);
+               using var response = await client.PostAsync(uri, content);
             }
             catch (Exception)
             {
@@ -189,11 +189,11 @@ namespace LogoQuiz3DAndroid
             var col3 = "Score" + Environment.NewLine + Environment.NewLine;
            
 
-            var client = new HttpClient();
+            using var client = new HttpClient();
 
             try
             {
-                HttpResponseMessage response = await client.GetAsync(new System.Uri(uri));
+                using HttpResponseMessage response = await client.GetAsync(new System.Uri(uri));
                 Stream stream = await response.Content.ReadAsStreamAsync();
                 
                 var ser = new DataContractJsonSerializer(typeof(HighScoreMinimum[]));
@@ -237,7 +237,8 @@ namespace LogoQuiz3DAndroid
             }
             catch (Exception)
             {
-                
+                // The caller re-enables its change button when the submit fails.
+                throw;
             }
         }
 
@@ -247,7 +248,7 @@ namespace LogoQuiz3DAndroid
         /// <param name="msg"></param>
         public static async void SubmitError(string msg)
         {
-            var client = new HttpClient();
+            using var client = new HttpClient();
 
             // The message is URL-encoded because it travels in the query string.
             var uri = ServerAddress + "/Error/Submit?Message=" + WebUtility.UrlEncode(msg) + "&PartitionKey=LogoQuizAndroid";
@@ -255,7 +256,7 @@ namespace LogoQuiz3DAndroid
 
             try
             {
-                var response = await client.GetAsync(uri);
+                using var response = await client.GetAsync(uri);
             }
             catch (Exception)
             {

@@ -575,14 +575,14 @@ namespace LogoQuiz3DAndroid
 				_activity.HandleTextEntered();
 				return true;
 			}
-			else if (keyCode == Keycode.VolumeDown)
+			else if (e.Action == KeyEventActions.Down && keyCode == Keycode.VolumeDown)
 			{
 				// The volume keys adjust the music stream, which the game sounds are expected to
-				// use, and returning true stops the default handling.
+				// use, on key down only as Enter does, and returning true stops the default handling.
 				_audio.AdjustStreamVolume(Android.Media.Stream.Music, Adjust.Lower, VolumeNotificationFlags.ShowUi);
 				return true;
 			}
-			else if (keyCode == Keycode.VolumeUp)
+			else if (e.Action == KeyEventActions.Down && keyCode == Keycode.VolumeUp)
 			{
 				_audio.AdjustStreamVolume(Android.Media.Stream.Music, Adjust.Raise, VolumeNotificationFlags.ShowUi);
 				return true;

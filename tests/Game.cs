@@ -98,7 +98,7 @@ namespace LogoQuiz3DAndroid.Tests
             }
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

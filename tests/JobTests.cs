@@ -138,6 +138,7 @@ namespace LogoQuiz3DAndroid.Tests
                 Assert.Contains("(0 ", TextOf(phone, "levelsButton1"));
                 Assert.Equal("50", TextOf(phone, "coinsText"));
                 Assert.False(LevelHandler.Levels[0].Logos[1].Hint1Open);
+                Assert.Equal(new[] { 0, 6 }, LevelHandler.Levels.Where(l => l.Open).Select(l => l.NumLevel));
             }
         }
 
@@ -375,6 +376,19 @@ namespace LogoQuiz3DAndroid.Tests
                 Assert.Equal("TesterPlayer", Config.PlayerName);
                 Assert.Contains("TesterPlaye\n", TextOf(phone, "col2Text").Replace(System.Environment.NewLine, "\n"));
                 Assert.True(phone.View<Button>("changeButton").Enabled);
+
+                // With the service unreachable the button comes back for another try.
+                try
+                {
+                    System.Environment.SetEnvironmentVariable("STATS_SERVER", "http://127.0.0.1:" + FreePort());
+                    phone.Tap("changeButton");
+                    phone.Wait();
+                    Assert.True(phone.View<Button>("changeButton").Enabled);
+                }
+                finally
+                {
+                    System.Environment.SetEnvironmentVariable("STATS_SERVER", Stats.Address);
+                }
             }
         }
 
@@ -425,6 +439,12 @@ namespace LogoQuiz3DAndroid.Tests
         public void ProgressHintsAndCoinsSurviveARestart()
         {
             Launch().Dispose();
+            LevelHandler.UnlockLevel(1);
+            using (var phone = new StandIn.Phone(typeof(Activity1).Assembly))
+            {
+                phone.Start();
+                Assert.True(LevelHandler.Levels[1].Open);
+            }
             var home = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "logoquiz-restart-" + System.Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(home);
             try
