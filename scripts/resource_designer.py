@@ -9,8 +9,8 @@ ROOT = os.path.dirname(os.path.dirname(os.path.abspath(__file__)))
 SRC = os.path.join(ROOT, "src")
 FRAMEWORK = os.environ.get("FRAMEWORK_RES", "/usr/share/android-framework-res/framework-res.apk")
 NAMES = {"attr": "Attribute", "bool": "Boolean"}
-SKIP = {"Boolean"}  # Resource.2.Designer.cs declares it (not partial); values/bools.xml keeps its ids taken
-NO_CTORS = {"Attribute", "Color", "Style"}  # Resource.2/.3/.4 already give them ctors
+SKIP = {"Boolean"}  # Resource.AttributeAndBoolean.Designer.cs declares it (not partial); values/bools.xml keeps its ids taken
+NO_CTORS = {"Attribute", "Color", "Style"}  # Resource.AttributeAndBoolean/.Color/.Style.Designer.cs already give them ctors
 
 def main():
     tmp = tempfile.mkdtemp()
@@ -40,10 +40,10 @@ def main():
     finally:
         shutil.rmtree(tmp)
 
-    declared = open(os.path.join(SRC, "Resource.2.Designer.cs"), encoding="utf-8").read()
-    for name, value in classes.get("bool", []):  # must equal what Resource.2 already declares
+    declared = open(os.path.join(SRC, "Resource.AttributeAndBoolean.Designer.cs"), encoding="utf-8").read()
+    for name, value in classes.get("bool", []):  # must equal what Resource.AttributeAndBoolean already declares
         if f"public const int {name} = {value};" not in declared:
-            sys.exit(f"bool {name} = 0x{value:x} differs from Resource.2.Designer.cs")
+            sys.exit(f"bool {name} = 0x{value:x} differs from Resource.AttributeAndBoolean.Designer.cs")
     lines = ["#pragma warning disable 1591", "", "namespace LogoQuiz3DAndroid {",
              '\t[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.1.111")]',
              "\tpublic partial class Resource {", "\t\tstatic Resource() {",
