@@ -71,7 +71,7 @@ namespace LogoQuiz3DAndroid
             int currentLevel = Convert.ToInt32(v.Tag.ToString());
             // Packs hold six consecutive levels, so position 2 in pack 1 is absolute level 2 + 1 *
             // 6 = 8.
-            int targetLevel = currentLevel + LevelHandler.SelectedPackage*6;
+            int targetLevel = currentLevel + LevelHandler.SelectedPackage * NumLevels;
             
             // A level opens once the pack's completed-title count reaches its Needed value;
             // otherwise only the failure sound plays.
@@ -120,7 +120,7 @@ namespace LogoQuiz3DAndroid
 
             for (int i = 0; i < NumLevels; ++i)
             {
-                int targetLevel = i + LevelHandler.SelectedPackage * 6;
+                int targetLevel = i + LevelHandler.SelectedPackage * NumLevels;
                 SetLevelText(targetLevel, LevelHandler.Levels[targetLevel], levelTexts[i], levelImages[i]);
             }
         }

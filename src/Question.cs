@@ -115,7 +115,7 @@ namespace LogoQuiz3DAndroid
 			BitmapFactory.Options imgOptions = new BitmapFactory.Options() //for scaling of bitmaps account for different screen densities
 			{
 				InScaled = true,
-				InDensity = 160,
+				InDensity = (int)DisplayMetricsDensity.Default,
 				InTargetDensity = (int)Resources.DisplayMetrics.DensityDpi
 			};
 
