@@ -97,10 +97,7 @@ namespace LogoQuiz3DAndroid
             // characters '+', '/' and '='.
             var encryptedXml = Convert.ToBase64String(bytes);
 
-            var escaped = string.Empty;
-            escaped = "Android";
-
-            var uri = ServerAddress + "/Register/Submit?isStart=" + isStart + "&gameName=LogoQuiz&OS=" + escaped;
+            var uri = ServerAddress + "/Register/Submit?isStart=" + isStart + "&gameName=LogoQuiz&OS=Android";
             SubmitToWebservice(uri, encryptedXml);
         }
 
@@ -164,7 +161,7 @@ namespace LogoQuiz3DAndroid
             {
                 CreationDate = DateTime.Now,
                 Name = name,
-                Score = Convert.ToInt32(highscore),
+                Score = highscore,
                 PartitionKey = "3DLogoQuizAndroid",
                 RowKey = id
             };
@@ -295,11 +292,9 @@ namespace LogoQuiz3DAndroid
                 using (FileStream stream = new FileStream(installation, FileMode.Create, FileAccess.Write))
                 {
                     String id = Java.Util.UUID.RandomUUID().ToString();
-                    byte[] utf8 = null;
-
                     // A UUID string is 36 ASCII characters at one byte each, so id.Length equals
                     // the byte count written.
-                    utf8 = Encoding.ASCII.GetBytes(id);
+                    byte[] utf8 = Encoding.ASCII.GetBytes(id);
 
                     stream.Write(utf8, 0, id.Length);
                 }
